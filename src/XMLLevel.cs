@@ -93,3 +93,18 @@ public class XMLLevel {
 		return mChapters[inChapter].mLevels.Count;
 	}
 }
+
+/**
+ * Глава: папка уровней и их поля.
+ **/
+public class SChapter {
+	public string mDir;
+	public List<SLevel> mLevels;
+}
+
+/**
+ * Уровень: поле [x, y] из символов цветов.
+ **/
+public class SLevel {
+	public char[,] mPole;
+}

@@ -1,0 +1,8 @@
+/**
+ * Клетка поля: координаты и цвет цветка.
+ **/
+public struct SPoint {
+	public int x;
+	public int y;
+	public char type;
+}
