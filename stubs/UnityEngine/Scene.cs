@@ -40,19 +40,19 @@ namespace UnityEngine
 		{
 			if (inObject == null)
 				return;
-			inObject.mDestroyed = true;
 			GameObject aGO = inObject as GameObject;
 			Component aComponent = inObject as Component;
-			if (aGO != null) {
+			if ((object)aGO != null) {
 				foreach (Transform aChild in aGO.transform.mChildren.ToArray())
 					destroyNow(aChild.gameObject);
 				foreach (Component aOwn in aGO.mComponents)
 					aOwn.mDestroyed = true;
 				aGO.transform.setParentRaw(null);
 				sObjects.Remove(aGO);
-			} else if (aComponent != null) {
+			} else if ((object)aComponent != null) {
 				aComponent.gameObject.mComponents.Remove(aComponent);
 			}
+			inObject.mDestroyed = true;
 		}
 
 		static bool alive(Component inComponent)
