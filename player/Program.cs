@@ -4,7 +4,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	/** The first scene: "Main Camera" with Sounds and ShowAdMob, and the splash screen. **/
 	public static void BuildScene(string[] inComponents)

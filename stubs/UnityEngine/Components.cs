@@ -18,7 +18,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		Dictionary<string, Texture2D> mTextures = new Dictionary<string, Texture2D>();
+		internal Dictionary<string, Texture2D> mTextures = new Dictionary<string, Texture2D>();
 		Dictionary<string, Vector2> mScales = new Dictionary<string, Vector2>();
 
 		public Material()
