@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal Dictionary<string, Texture2D> mTextures = new Dictionary<string, Texture2D>();
 		Dictionary<string, Vector2> mScales = new Dictionary<string, Vector2>();
 
-		public Material()
+		internal Material()
 		{
 		}
 

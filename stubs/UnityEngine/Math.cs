@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public struct Vector2
 	{
-		public float x, y;
+		internal float x, y;
 
 		public Vector2(float inX, float inY)
 		{
@@ -149,12 +149,12 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float a;
 	}
 
 	public struct Rect
 	{
-		public float x, y, width, height;
+		internal float x, y, width, height;
 
 		public Rect(float inX, float inY, float inWidth, float inHeight)
 		{
