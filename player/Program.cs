@@ -35,6 +35,9 @@ public static class Program
 
 	static void Main(string[] inArgs)
 	{
+		// The scripts' server addresses reach only this machine, through the stand-in server.
+		if (Environment.GetEnvironmentVariable("http_proxy") == null)
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8080");
 		BuildScene(inArgs);
 		Host.Run(2);
 		string aLine;
