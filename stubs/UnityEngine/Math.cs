@@ -49,11 +49,6 @@ namespace UnityEngine
 				return inTo;
 			return inFrom + aDelta * (inMaxStep / aLength);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	public struct Quaternion
@@ -120,7 +115,7 @@ namespace UnityEngine
 			Vector3 aZ = inForward * (1 / inForward.magnitude);
 			Vector3 aX = cross(inUp, aZ);
 			if (aX.magnitude == 0)
-				aX = cross(new Vector3(0, 1, 0), aZ).magnitude == 0 ? new Vector3(1, 0, 0) : cross(new Vector3(0, 1, 0), aZ);
+				return identity;
 			aX = aX * (1 / aX.magnitude);
 			Vector3 aY = cross(aZ, aX);
 			float aTrace = aX.x + aY.y + aZ.z;

@@ -55,11 +55,6 @@ namespace UnityEngine
 		{
 			Scene.destroyNow(inObject);
 		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
 	}
 
 	public sealed class GameObject : Object
