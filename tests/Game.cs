@@ -89,13 +89,29 @@ static class Game
 		Tap("level", inLevel + 1);
 	}
 
-	/** Plays the level checker's recorded solution: first cell, then last, for each move. **/
+	/** The level checker's recorded solution of a level. **/
+	public static List<SPoint[]> Moves(int inChapter, int inLevel)
+	{
+		return LogGame.createFromString(new LevelsData().getData(inChapter, inLevel).data).getLog();
+	}
+
+	public static void TapCell(SPoint inPoint)
+	{
+		Tap("o_" + (inPoint.y + 1) + "_" + (inPoint.x + 1));
+	}
+
+	/** Taps each move's first cell, then its last. **/
+	public static void Play(List<SPoint[]> inMoves)
+	{
+		foreach (SPoint[] aMove in inMoves) {
+			TapCell(aMove[0]);
+			TapCell(aMove[aMove.Length - 1]);
+		}
+	}
+
 	public static void Solve(int inChapter, int inLevel)
 	{
-		foreach (SPoint[] aMove in LogGame.createFromString(new LevelsData().getData(inChapter, inLevel).data).getLog()) {
-			Tap("o_" + (aMove[0].y + 1) + "_" + (aMove[0].x + 1));
-			Tap("o_" + (aMove[aMove.Length - 1].y + 1) + "_" + (aMove[aMove.Length - 1].x + 1));
-		}
+		Play(Moves(inChapter, inLevel));
 	}
 
 	/** A file under the Resources beside the build, removed by the caller. **/

@@ -12,24 +12,21 @@ public class PlayTests
 		Game.Start();
 		Game.Tap("b_play");
 		Assert.Contains("\"Level 1\"", Game.Screen);
-		List<SPoint[]> aMoves = LogGame.createFromString(new LevelsData().getData(0, 0).data).getLog();
+		List<SPoint[]> aMoves = Game.Moves(0, 0);
 		SPoint aFirst = aMoves[0][0];
 		SPoint aLast = aMoves[0][aMoves[0].Length - 1];
 		Assert.True(Game.Hint(aFirst.x, aFirst.y));
 
-		Game.Tap("o_" + (aLast.y + 1) + "_" + (aLast.x + 1));
+		Game.TapCell(aLast);
 		Assert.True(Game.Hint(aFirst.x, aFirst.y));
-		Game.Tap("o_" + (aFirst.y + 1) + "_" + (aFirst.x + 1));
+		Game.TapCell(aFirst);
 		Assert.False(Game.Hint(aFirst.x, aFirst.y));
 		Assert.True(Game.Hint(aLast.x, aLast.y));
 
-		Game.Tap("o_" + (aLast.y + 1) + "_" + (aLast.x + 1));
+		Game.TapCell(aLast);
 		Assert.False(Game.HasFlower(aFirst.x, aFirst.y));
 		aMoves.RemoveAt(0);
-		foreach (SPoint[] aMove in aMoves) {
-			Game.Tap("o_" + (aMove[0].y + 1) + "_" + (aMove[0].x + 1));
-			Game.Tap("o_" + (aMove[aMove.Length - 1].y + 1) + "_" + (aMove[aMove.Length - 1].x + 1));
-		}
+		Game.Play(aMoves);
 		Assert.Contains("win_go(Clone)", Game.Screen);
 	}
 
@@ -124,7 +121,7 @@ public class PlayTests
 		Game.Tap("b_back");
 		Game.OpenLevel("b_5_5_1", 1);
 		Game.Tap("b_help");
-		SPoint aFirst = LogGame.createFromString(new LevelsData().getData(0, 1).data).getLog()[0][0];
+		SPoint aFirst = Game.Moves(0, 1)[0][0];
 		Assert.True(Game.Hint(aFirst.x, aFirst.y));
 		Assert.Equal(0, PlayerData.instance().getHelp());
 	}
