@@ -158,16 +158,20 @@ public class NextStep
         for (int aIndex = mFigure.Count - 1; aIndex >= 0; aIndex--)
         {
             CSpisk aN = mFigure[aIndex];
+            int aLeft = 0;
             while (aN != null)
             {
-                // A line whose recorded flower has already been removed can no longer be cut as
-                // stored, so it is dropped.
-                if (aN.mNS.type != '0' && aPole[aN.mNS.x, aN.mNS.y] == '0')
+                if (aN.mNS.type != '0' && aPole[aN.mNS.x, aN.mNS.y] == aN.mNS.type)
                 {
-                    mFigure.Remove(mFigure[aIndex]);
-                    break;
+                    aLeft++;
                 }
                 aN = aN.mNext;
+            }
+            // A line with fewer than two of its recorded flowers left can no longer be cut, so it
+            // is dropped.
+            if (aLeft < 2)
+            {
+                mFigure.Remove(mFigure[aIndex]);
             }
         }
 

@@ -57,6 +57,8 @@ public class RuleTests
 				aPole[aCell.mNS.x, aCell.mNS.y] = '0';
 			}
 		Assert.Equal(new string('0', 12), string.Concat(aPole.Cast()));
+		// The column can only be cut after the row took its middle flower.
+		Assert.True(new SearchPaths(board("100", "101", "100")).calc());
 
 		Assert.False(new SearchPaths(board("1200", "0021")).calc());
 		Assert.False(new SearchPaths(board("1212")).calc());
