@@ -44,9 +44,7 @@ public class EventSender {
 		foreach(KeyValuePair <string, string> aData in mData) {
 			if (aS != string.Empty)
 				aS += "&";
-		    // Keys and values are joined without URL encoding, so an '&' or '=' inside them
-		    // changes how the server reads the pair.
-		    aS += aData.Key + "=" + aData.Value;
+		    aS += System.Uri.EscapeDataString(aData.Key) + "=" + System.Uri.EscapeDataString(aData.Value);
 		}
 		
 		// Преобразовать структуру в двоичные данные.

@@ -21,8 +21,8 @@ public class KButton : MonoBehaviour{
 	// Сработало событие onClick.
 	protected virtual void OnMouseUpAsButton()
 	{
-		// Raised with no null check, so a button with no subscriber throws when clicked.
-		OnClick(this);
+		if (OnClick != null)
+			OnClick(this);
 	}
 	
 	// Смена состояния кнопка (зажав или нет).

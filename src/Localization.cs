@@ -75,6 +75,7 @@ public class Localization
 		if (thisNode.Attributes["public"] != null)
 		{
 			XmlAttributeCollection mAttr = getParam(inFile, thisNode.Attributes["public"].Value);
+			if (mAttr != null)
 		    foreach (XmlAttribute attribute in mAttr)
 		    {
 				if (thisNode.Attributes[attribute.Name] != null)

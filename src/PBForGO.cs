@@ -52,6 +52,9 @@ public class PBForGO : MonoBehaviour {
     }
 
     public void setTextFieldProgress(GameObject inGO) {
+        if(mConProg == null)
+            createLogic();
+
         if(mGOProg) {
             Destroy(mGOProg);
         }

@@ -362,7 +362,7 @@ public class Pole : MonoBehaviour
         // In tutorial mode, taps other than the highlighted cell are ignored. The hint alternates
         // between the start and end cell of the current solution move, and the move is dropped
         // once its end cell is tapped.
-        if (mTutorActive)
+        if (mTutorActive && mLevelData.Count > 0)
         {
             SPoint aAlgoritem;
             if (mTutorBegin)
