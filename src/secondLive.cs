@@ -88,7 +88,7 @@ public class secondLive : MonoBehaviour
 	/// The play background is visible only on play-related screens.
 	/// </summary>
 	void setPlayBack(bool inBool) {
-		(mBackScene.transform.Find("g_background_play") as Transform).gameObject.renderer.enabled = inBool;
+		mBackScene.transform.Find("g_background_play").gameObject.renderer.enabled = inBool;
 	}
 	
 	void Update() {
@@ -96,8 +96,6 @@ public class secondLive : MonoBehaviour
 	}
 	
 	void continueView() {
-		string iStr = PlayerData.instance().getGameNotComplited();
-		
 		LogGame iLogGame = LogGame.createFromString(PlayerData.instance().getGameNotComplited());
 		
 		// No saved unfinished game means the player goes straight to chapter selection.
@@ -137,18 +135,18 @@ public class secondLive : MonoBehaviour
 		Destroy(mActiveScene);
 		mActiveScene = new GameObject();
 		mActiveScene.transform.parent = transform;
-		MainMenu iLoadLevel = mActiveScene.AddComponent<MainMenu>();
-		iLoadLevel.fPlay += continueView;
-		iLoadLevel.fHelp += needHelp;
-		iLoadLevel.fSetting += showSettings;
-		iLoadLevel.fInfo += infoView;
-		iLoadLevel.fGameCenter += showGamCenter;
-        iLoadLevel.fOtherGame += otherGames;
+		MainMenu iMainMenu = mActiveScene.AddComponent<MainMenu>();
+		iMainMenu.fPlay += continueView;
+		iMainMenu.fHelp += needHelp;
+		iMainMenu.fSetting += showSettings;
+		iMainMenu.fInfo += infoView;
+		iMainMenu.fGameCenter += showGamCenter;
+        iMainMenu.fOtherGame += otherGames;
 	}
 	
     void showGamCenter()
     {
-        LogicGameCenter iLogicGameCenter = new LogicGameCenter();
+        new LogicGameCenter();
 
     }
 	void infoView() {
@@ -257,9 +255,9 @@ public class secondLive : MonoBehaviour
 		Destroy(mActiveScene);
 		mActiveScene = new GameObject();
 		mActiveScene.transform.parent = transform;
-		Shop iLoadLevel = mActiveScene.AddComponent<Shop>();
-		iLoadLevel.mXMLLevels = mXMLLevel;
-		iLoadLevel.fBack += mainMenu;
+		Shop iShop = mActiveScene.AddComponent<Shop>();
+		iShop.mXMLLevels = mXMLLevel;
+		iShop.fBack += mainMenu;
 	}
 	void showSettings() {
 		setPlayBack(false);
@@ -286,9 +284,9 @@ public class secondLive : MonoBehaviour
 		Destroy(mActiveScene);
 		mActiveScene = new GameObject();
 		mActiveScene.transform.parent = transform;
-		SelectChapter iLoadLevel = mActiveScene.AddComponent<SelectChapter>();
-		iLoadLevel.mXMLLevels = mXMLLevel;
-		iLoadLevel.fSelectChapter += selectLevel;
-		iLoadLevel.fBack += mainMenu;
+		SelectChapter iSelectChapter = mActiveScene.AddComponent<SelectChapter>();
+		iSelectChapter.mXMLLevels = mXMLLevel;
+		iSelectChapter.fSelectChapter += selectLevel;
+		iSelectChapter.fBack += mainMenu;
 	}
 }
