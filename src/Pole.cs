@@ -115,7 +115,7 @@ public class Pole : MonoBehaviour
         {
             // Undo puts back each cell's recorded type, including '0' for cells that were already
             // empty when cut.
-            mPole[aPoint.x, aPoint.y].GetComponent<LogicFlower>().setFlower(getFlowerChared(aPoint.type), mStalk);
+            mPole[aPoint.x, aPoint.y].setFlower(getFlowerChared(aPoint.type), mStalk);
         }
 
         setSelected(null);
@@ -123,8 +123,7 @@ public class Pole : MonoBehaviour
     }
     private void onButton(KButton inTarget)
     {
-        string aObjName = inTarget.name;
-        switch (aObjName)
+        switch (inTarget.name)
         {
             case "b_help":
             {
@@ -198,7 +197,7 @@ public class Pole : MonoBehaviour
         FallingBall = Resources.Load("MaxScene/Animation/rotation1") as GameObject;
 
         bool aNext = true;
-        bool aSales = true;
+        bool aScan = true;
         int aThX = 1;
         int aThY = 1;
 
@@ -207,7 +206,7 @@ public class Pole : MonoBehaviour
 
         // Scans cells named o_row_col row by row. A missing cell ends the row, and a row whose
         // first cell is missing ends the scan. Example: rows of 3,3 then nothing give a 3x2 grid.
-        while(aSales)
+        while(aScan)
         {
             Transform aCell = mSceneMaket.transform.Find("o_" + aThY + "_" + aThX);
             if (aCell != null)
@@ -233,7 +232,7 @@ public class Pole : MonoBehaviour
                     aNext = false;
                     if (aThX == 1)
                     {
-                        aSales = false;
+                        aScan = false;
                     }
                 }
             }
@@ -443,16 +442,16 @@ public class Pole : MonoBehaviour
 
             // Eight directions as (dx, dy) with the matching rotation of the selection line in
             // degrees. Odd indices are diagonals, passed to setSecLine as aIndex % 2.
-            int[] aT = { -1, -1, 0, 1, 1, 1, 0, -1 };
-            int[] aS = { 0, 1, 1, 1, 0, -1, -1, -1 };
-            int[] aR = { 0, 45, 90, 135, 180, -135, -90, -45 };
+            int[] aStepX = { -1, -1, 0, 1, 1, 1, 0, -1 };
+            int[] aStepY = { 0, 1, 1, 1, 0, -1, -1, -1 };
+            int[] aRotate = { 0, 45, 90, 135, 180, -135, -90, -45 };
 
-            for (int aIndex = 0; aIndex < 8; aIndex++)
+            for (int aIndex = 0; aIndex < aStepX.Length; aIndex++)
             {
                 List<LogicFlower> aList = new List<LogicFlower>();
                 aList.Add(mActiveFlower);
-                int aThX = aX + aT[aIndex];
-                int aThY = aY + aS[aIndex];
+                int aThX = aX + aStepX[aIndex];
+                int aThY = aY + aStepY[aIndex];
                 bool aBingo = false;
                 // Walks outward over empty cells and same-type flowers until it hits the edge or a
                 // different flower.
@@ -466,8 +465,8 @@ public class Pole : MonoBehaviour
 
                     
 
-                    aThX += aT[aIndex];
-                    aThY += aS[aIndex];
+                    aThX += aStepX[aIndex];
+                    aThY += aStepY[aIndex];
                 }
                 if (aBingo)
                 {
@@ -483,7 +482,7 @@ public class Pole : MonoBehaviour
 
                         if (aBingo)
                         {
-                            aList[aIndexList].setSelect(true, aR[aIndex]);
+                            aList[aIndexList].setSelect(true, aRotate[aIndex]);
                             aList[aIndexList].setSecLine(Vector3.Distance(aList[aIndexList - 1].transform.position, aList[aIndexList].transform.position), aIndex % 2);
                         }
                     }
@@ -504,15 +503,15 @@ public class Pole : MonoBehaviour
         int aYEnd = inEnd.getY();
         int aDX = aXEnd - aXBegin;
         int aDY = aYEnd - aYBegin;
-        int aZX = 0;
+        int aStepX = 0;
         if (aDX != 0)
         {
-            aZX = aDX / Mathf.Abs(aDX);
+            aStepX = aDX / Mathf.Abs(aDX);
         }
-        int aZY = 0;
+        int aStepY = 0;
         if (aDY != 0)
         {
-            aZY = aDY / Mathf.Abs(aDY);
+            aStepY = aDY / Mathf.Abs(aDY);
         }
 
         int aMaxCount = 0;
@@ -531,7 +530,7 @@ public class Pole : MonoBehaviour
             LogicFlower[] aLines = new LogicFlower[aMaxCount + 1];
             for (int aIndex = 0; aIndex <= aMaxCount; aIndex++)
             {
-                aLines[aIndex] = mPole[aXBegin + aIndex * aZX, aYBegin + aIndex * aZY].GetComponent<LogicFlower>();
+                aLines[aIndex] = mPole[aXBegin + aIndex * aStepX, aYBegin + aIndex * aStepY];
                 // Any other flower type on the path blocks the cut; empty cells are allowed and
                 // are still logged.
                 if (aLines[aIndex].getType() != inBegin.getType() && aLines[aIndex].getType() != '0')
@@ -575,10 +574,10 @@ public class Pole : MonoBehaviour
         GameObject aObj = new GameObject();
         aObj.transform.parent = base.transform;
 
-        Scissor aA = aObj.AddComponent<Scissor>();
-        aA.mScissor = mScissor;
-        aA.mPathKill = inPathKill;
-        aA.fEndAnim +=  new Scissor.EventHandler(endAnimation);
+        Scissor aScissor = aObj.AddComponent<Scissor>();
+        aScissor.mScissor = mScissor;
+        aScissor.mPathKill = inPathKill;
+        aScissor.fEndAnim +=  new Scissor.EventHandler(endAnimation);
         mCountAnimation++;
     }
 
@@ -589,15 +588,14 @@ public class Pole : MonoBehaviour
         // fires only when no flower remains.
         if (mCountAnimation == 0)
         {
-            LogicFlower[,] aPole = mPole;
             int aX, aY;
-            int aMaxX = aPole.GetLength(0);
-            int aMaxY = aPole.GetLength(1);
+            int aMaxX = mPole.GetLength(0);
+            int aMaxY = mPole.GetLength(1);
             for (aX = 0; aX < aMaxX; aX++)
             {
                 for (aY = 0; aY < aMaxY; aY++)
                 {
-                    LogicFlower aLF = aPole[aX, aY];
+                    LogicFlower aLF = mPole[aX, aY];
                     if (aLF.getType() != '0')
                     {
                         return;
