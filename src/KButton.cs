@@ -15,7 +15,7 @@ public class KButton : MonoBehaviour{
 	/// </summary>
 	public virtual void Start()
 	{
-		BoxCollider2D lBoxCollider = gameObject.AddComponent<BoxCollider2D>();
+		gameObject.AddComponent<BoxCollider2D>();
 	}
 	
 	// Сработало событие onClick.

@@ -44,7 +44,7 @@ public class KScroll : MonoBehaviour {
 		if (mCoor == 0) {
 			aCoorNow = transform.localPosition.y;
 		}else if (mCoor == 1) {
-			aCoorNow = transform.localPosition.z;;
+			aCoorNow = transform.localPosition.z;
 		}
 		
 		// The next step is tested against the limits; at a limit the object snaps to it and stops.

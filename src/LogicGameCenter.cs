@@ -16,14 +16,14 @@ public class LogicGameCenter
         else
             Debug.Log("Got " + achievements.Length + " achievements");
         
-        Action<bool> bo = delegate(bool result)
+        Action<bool> callback = delegate(bool result)
         {
             if (result)
 	            Debug.Log("Successfully reported achievement progress");
             else
 	            Debug.Log("Failed to report achievement");
         };
-        Social.ReportProgress("ACHIEVEMENT_ID_0", (double)100, bo);
+        Social.ReportProgress("ACHIEVEMENT_ID_0", 100, callback);
     }
 
     public static void setAchievement(int inIndex)
@@ -34,7 +34,7 @@ public class LogicGameCenter
             PlayerPrefs.SetInt("ach" + inIndex, 1);
             // Index must be 0 to 9 or this throws.
             string[] achId = new string[]{"ACHIEVEMENT_ID_0", "ACHIEVEMENT_ID_1", "ACHIEVEMENT_ID_2", "ACHIEVEMENT_ID_3", "ACHIEVEMENT_ID_4", "ACHIEVEMENT_ID_5", "ACHIEVEMENT_ID_6", "ACHIEVEMENT_ID_7", "ACHIEVEMENT_ID_8", "ACHIEVEMENT_ID_9"};
-            Action<bool> bo = delegate(bool result)
+            Action<bool> callback = delegate(bool result)
 	        {
 		        if (result)
 		        {
@@ -44,7 +44,7 @@ public class LogicGameCenter
 		        else
 			        Debug.Log("Failed to report achievement");
 	        };
-			Social.ReportProgress(achId[inIndex], (double)100, bo);
+			Social.ReportProgress(achId[inIndex], 100, callback);
 
 
             bool isall = true;

@@ -80,10 +80,10 @@ public class Scissor : MonoBehaviour
                     mState = 0;
 
                     mPathKill[mCount].AddComponent<Falling>();
-                    AudioSource aA = Sounds.playFlower();
-                    if (aA != null)
+                    AudioSource aSound = Sounds.playFlower();
+                    if (aSound != null)
                     {
-                        aA.transform.parent = mPathKill[mCount].transform;
+                        aSound.transform.parent = mPathKill[mCount].transform;
                     }
 
                     mCount++;

@@ -23,7 +23,6 @@ public class Settings : MonoBehaviour {
         mKAC.fOnEndAnimation += onEndAnim;
 
         List<KButton> aList = CusButton.setFindButtons(aMM.transform);
-        int aCategory = 0;
         for(int i = 0; i < aList.Count; i++) {
             aList[i].OnClick += onButton;
             if(aList[i].name == "cb_music") {

@@ -23,7 +23,6 @@ public class Shop : MonoBehaviour {
         mKAC.fOnEndAnimation += onEndAnim;
 
         List<KButton> aList = CusButton.setFindButtons(aMM.transform);
-        int aCategory = 0;
         for(int i = 0; i < aList.Count; i++) {
             aList[i].OnClick += onButton;
             Work.addText(aList[i].transform.GetChild(0), Localization.instance().getParam("Texts", "Shop." + aList[i].name));
