@@ -69,11 +69,9 @@ public class LevelsData
     private string getDataString()
     {
         string str = string.Empty;
-        Dictionary<int, Dictionary<int, SLevelData>>.ValueCollection mValue1 = mChapters.Values;
-        foreach(Dictionary<int, SLevelData> mDict in mValue1)
+        foreach(Dictionary<int, SLevelData> chapter in mChapters.Values)
         {
-            Dictionary<int, SLevelData>.ValueCollection mValue2 = mDict.Values;
-            foreach (SLevelData data in mValue2)
+            foreach (SLevelData data in chapter.Values)
             {
                 // Deleted records stay in memory but are left out of the written file.
                 if (data.del)
@@ -101,9 +99,8 @@ public class LevelsData
     public static string getTutorDataString(NextStep inNS)
     {
         LogGame log = new LogGame();
-        NextStep ns = inNS;
         // Skips the first node, which holds the start position rather than a move.
-        ns = ns.mNextStep;
+        NextStep ns = inNS.mNextStep;
         while (ns != null && ns.mFigureUse != null)
         {
             CSpisk cSpisk = ns.mFigureUse;

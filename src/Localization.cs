@@ -46,8 +46,8 @@ public class Localization
 			return mFiles[inName];
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
-        TextAsset tempTA = Resources.Load(inName + mPrefix) as TextAsset;
-        xmlDoc.LoadXml(tempTA.text); 
+        TextAsset textAsset = Resources.Load(inName + mPrefix) as TextAsset;
+        xmlDoc.LoadXml(textAsset.text); 
 		mFiles[inName] = xmlDoc;
 		return xmlDoc;
 	}
@@ -58,7 +58,7 @@ public class Localization
 		// reads menu, then play.
 		string[] words = inName.Split('.');
 		// Works on a clone so attributes merged below never change the cached document.
-		XmlNode thisNode = (XmlNode)xmlDoc.DocumentElement.Clone();
+		XmlNode thisNode = xmlDoc.DocumentElement.Clone();
 		for (int i = 0; i < words.Length; ++i)
 		{
 			thisNode = thisNode.SelectNodes(words[i]).Item(0);
@@ -74,9 +74,9 @@ public class Localization
 		// attributes win on conflict. A cycle recurses without end.
 		if (thisNode.Attributes["public"] != null)
 		{
-			XmlAttributeCollection mAttr = getParam(inFile, thisNode.Attributes["public"].Value);
-			if (mAttr != null)
-		    foreach (XmlAttribute attribute in mAttr)
+			XmlAttributeCollection publicAttr = getParam(inFile, thisNode.Attributes["public"].Value);
+			if (publicAttr != null)
+		    foreach (XmlAttribute attribute in publicAttr)
 		    {
 				if (thisNode.Attributes[attribute.Name] != null)
 					continue;

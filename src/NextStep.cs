@@ -145,8 +145,7 @@ public class NextStep
 
     public bool checkFree()
     {
-        char[,] aPole = mPole;
-        aPole = new char[mMaxX, mMaxY];
+        char[,] aPole = new char[mMaxX, mMaxY];
         for (int aX = 0; aX < mMaxX; aX++)
         {
             for (int aY = 0; aY < mMaxY; aY++)

@@ -124,7 +124,7 @@ public class PlayerData
     {
         string str = string.Empty;
         int count1 = mLevelComplited.Length;
-		int c0 = 0;
+		int countComplited = 0;
         bool first = true;
         bool second = true;
         bool three = true;
@@ -138,7 +138,7 @@ public class PlayerData
             {
                 str += mLevelComplited[i].complited[j] ? mYes : mNo;
 				if (mLevelComplited[i].complited[j])
-					c0++;
+					countComplited++;
 				else 
 				{
 						// Pairs of chapters gate achievements 2 to 4; chapters past 5 affect only
@@ -158,9 +158,9 @@ public class PlayerData
 
 
         // Only exact counts trigger, so a total that skips past 100 or 500 never awards them.
-        if (c0 == 100)
+        if (countComplited == 100)
             LogicGameCenter.setAchievement(1);
-        else if (c0 == 500)
+        else if (countComplited == 500)
             LogicGameCenter.setAchievement(5);
 
         if (first)
