@@ -127,11 +127,11 @@ public class OtherGames : MonoBehaviour {
         }
 
         if (aCount > 7) {
-            float aL = 1.83f + 2.309858f * (aCount-8);
-            KScroll aS = mGOScroll.AddComponent<KScroll>();
-            aS.setLenght(-aL);
-            aS.mCoor = 1;
-            aS.mInverse = -1;
+            float aLength = 1.83f + 2.309858f * (aCount-8);
+            KScroll aScroll = mGOScroll.AddComponent<KScroll>();
+            aScroll.setLenght(-aLength);
+            aScroll.mCoor = 1;
+            aScroll.mInverse = -1;
         }
     }
 

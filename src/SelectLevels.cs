@@ -33,8 +33,8 @@ public class SelectLevels : MonoBehaviour {
 
         Work.addText(aMM.transform.Find("g_board"), Localization.instance().getParam("Texts", "Levels.chapter"+mChapter));
 
-        GameObject aTest1 = aMM.transform.Find(mNameLevelComl).gameObject;
-        GameObject aTest2 = aMM.transform.Find(mNameLevelNorm).gameObject;
+        GameObject aLevelComplete = aMM.transform.Find(mNameLevelComl).gameObject;
+        GameObject aLevelNormal = aMM.transform.Find(mNameLevelNorm).gameObject;
 
         int LevelCountinChapter = mXMLLevels.getLevelCountinChapter(mChapter);
 
@@ -46,21 +46,21 @@ public class SelectLevels : MonoBehaviour {
             aGO.AddComponent<MeshFilter>();
 
             if(PlayerData.instance().getComplitedLevel(mChapter, i)) {
-                aGO.GetComponent<MeshRenderer>().material = aTest1.renderer.material;
-                aGO.GetComponent<MeshFilter>().mesh = aTest1.GetComponent<MeshFilter>().mesh;
-                aGO.transform.parent = aTest1.transform;
+                aGO.GetComponent<MeshRenderer>().material = aLevelComplete.renderer.material;
+                aGO.GetComponent<MeshFilter>().mesh = aLevelComplete.GetComponent<MeshFilter>().mesh;
+                aGO.transform.parent = aLevelComplete.transform;
 
-                GameObject aTMxt = Work.addText(aGO.transform, Localization.instance().getParam("Texts", "Levels.numberComplited"));
-                aTMxt.GetComponent<TextMesh>().text = string.Empty + (i + 1);
+                GameObject aText = Work.addText(aGO.transform, Localization.instance().getParam("Texts", "Levels.numberComplited"));
+                aText.GetComponent<TextMesh>().text = string.Empty + (i + 1);
 
             }
             else {
-                aGO.GetComponent<MeshRenderer>().material = aTest2.renderer.material;
-                aGO.GetComponent<MeshFilter>().mesh = aTest2.GetComponent<MeshFilter>().mesh;
-                aGO.transform.parent = aTest2.transform;
+                aGO.GetComponent<MeshRenderer>().material = aLevelNormal.renderer.material;
+                aGO.GetComponent<MeshFilter>().mesh = aLevelNormal.GetComponent<MeshFilter>().mesh;
+                aGO.transform.parent = aLevelNormal.transform;
 
-                GameObject aTMxt = Work.addText(aGO.transform, Localization.instance().getParam("Texts", "Levels.numberNormal"));
-                aTMxt.GetComponent<TextMesh>().text = string.Empty + (i + 1);
+                GameObject aText = Work.addText(aGO.transform, Localization.instance().getParam("Texts", "Levels.numberNormal"));
+                aText.GetComponent<TextMesh>().text = string.Empty + (i + 1);
             }
 
             aGO.transform.localPosition = new Vector3(-aX * 1.44f, -aY * 1.44f, 0);
@@ -82,14 +82,14 @@ public class SelectLevels : MonoBehaviour {
         }
       
 
-        Destroy(aTest2.GetComponent<MeshRenderer>());
-        Destroy(aTest2.GetComponent<MeshFilter>());
-        Destroy(aTest1.GetComponent<MeshRenderer>());
-        Destroy(aTest1.GetComponent<MeshFilter>());
+        Destroy(aLevelNormal.GetComponent<MeshRenderer>());
+        Destroy(aLevelNormal.GetComponent<MeshFilter>());
+        Destroy(aLevelComplete.GetComponent<MeshRenderer>());
+        Destroy(aLevelComplete.GetComponent<MeshFilter>());
 
         aY -= 4;
-        aTest1.AddComponent<KScroll>().setLenght(aY * 1.44f);
-        aTest2.AddComponent<KScroll>().setLenght(aY * 1.44f);
+        aLevelComplete.AddComponent<KScroll>().setLenght(aY * 1.44f);
+        aLevelNormal.AddComponent<KScroll>().setLenght(aY * 1.44f);
 
         aMM.SetActive(true);
     }
