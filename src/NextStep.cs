@@ -157,18 +157,14 @@ public class NextStep
         for (int aIndex = mFigure.Count - 1; aIndex >= 0; aIndex--)
         {
             CSpisk aN = mFigure[aIndex];
-            int aLeft = 0;
-            while (aN != null)
+            bool aFirst = aPole[aN.mNS.x, aN.mNS.y] == aN.mNS.type;
+            while (aN.mNext != null)
             {
-                if (aN.mNS.type != '0' && aPole[aN.mNS.x, aN.mNS.y] == aN.mNS.type)
-                {
-                    aLeft++;
-                }
                 aN = aN.mNext;
             }
-            // A line with fewer than two of its recorded flowers left can no longer be cut, so it
-            // is dropped.
-            if (aLeft < 2)
+            // A line is cut from its first recorded flower to its last, so it is dropped once either
+            // end is gone; a flower between them that an earlier cut took does not drop it.
+            if (!aFirst || aPole[aN.mNS.x, aN.mNS.y] != aN.mNS.type)
             {
                 mFigure.Remove(mFigure[aIndex]);
             }

@@ -119,11 +119,13 @@ public class PlayTests
 
 		PlayerData.instance().setHelp(1);
 		Game.Tap("b_back");
-		Game.OpenLevel("b_5_5_1", 1);
+		Game.OpenLevel("b_5_5_2", 0);
 		Game.Tap("b_help");
-		SPoint aFirst = Game.Moves(0, 1)[0][0];
+		SPoint aFirst = Game.Moves(1, 0)[0][0];
 		Assert.True(Game.Hint(aFirst.x, aFirst.y));
 		Assert.Equal(0, PlayerData.instance().getHelp());
+		Game.Solve(1, 0);
+		Assert.Contains("\"Well done!\"", Game.Screen);
 	}
 
 	[Fact]
